@@ -47,8 +47,7 @@ namespace Jalrobex
 
             // The type is the last segment: "ASCOM.Name.Type" gives "Type" and "A.B.C.D" gives
             // "D".
-            string deviceType = nameSegments[numSegments - 1];
-            DeviceType = deviceType;
+            DeviceType = nameSegments[numSegments - 1];
         }
 
         public override string ToString()

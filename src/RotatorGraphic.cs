@@ -61,8 +61,8 @@ namespace Jalrobex
             // docked to fill the control.
             Single xcen = (Single)Width / 2;
             Single ycen = (Single)Height / 2;
-            Single xpt = (Single)ClickedPt.X;
-            Single ypt = (Single)ClickedPt.Y;
+            Single xpt = ClickedPt.X;
+            Single ypt = ClickedPt.Y;
             Single xpos = xpt - xcen;
             Single ypos = ypt - ycen;
             Single radius = (float)Math.Sqrt((Math.Abs(xpos) * Math.Abs(xpos)) + (Math.Abs(ypos) * Math.Abs(ypos)));
@@ -160,8 +160,7 @@ namespace Jalrobex
 
         private void rotatorPicBox_MouseMove(object sender, MouseEventArgs e)
         {             
-            MouseEventArgs mouseEvent = e;
-            float ptAngle = getAngleFromClickPt(mouseEvent);
+            float ptAngle = getAngleFromClickPt(e);
             // Skips re-showing the tip when MouseMove repeats at the same point. The tip shows for
             // 5000 ms in the form "045.5".
             if ((lastMouseEvent == null) || (lastMouseEvent.Location != e.Location))

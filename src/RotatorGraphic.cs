@@ -115,7 +115,7 @@ namespace Jalrobex
             Single yCenter = (Single)Height / 2;
 
             // All calculations are done with the 0 degree point refered to as due north
-            // and angles measured clockwise.
+            // and angles measured counterclockwise.
             // However we go behind all that if the rotator is in the "reverse" state.
             // We basically do the same thing, but swap the north and south "direction" markers.
 
